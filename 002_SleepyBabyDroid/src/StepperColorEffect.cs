@@ -2,6 +2,9 @@ using Android.Widget;
 using SleepyBaby.CustomControls;
 using Xamarin.Forms.Platform.Android;
 
+[assembly: Xamarin.Forms.ResolutionGroupName("SleepyBaby.CustomControls")]
+[assembly: Xamarin.Forms.ExportEffect(typeof(SleepyBaby.Droid.StepperColorEffect), "StepperColorEffect")]
+
 namespace SleepyBaby.Droid
 {
     public class StepperColorEffect : PlatformEffect

@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using static SleepyBaby.Data.SoundFile;
+using SleepyBaby.Resx;
 using SleepyBaby.Utils;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
@@ -48,6 +49,11 @@ namespace SleepyBaby.AppPages
                     this.Children[i].Icon = $"i_{String.Format("{0}", catKey.ToLower())}.png";
                 }
             }
+
+            //settings
+            this.Children.Add(new pSettings());
+            this.Children[++i].Title = AppResources._titleSettings;
+            this.Children[i].Icon = "i_language.png";
 
             // Index 0 is Favorites, so index 1 is the first category; this needs at least one
             // category in SoundData, or the index throws.

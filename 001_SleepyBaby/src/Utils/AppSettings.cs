@@ -29,7 +29,8 @@ namespace SleepyBaby.Utils
 
         internal static string GetPreferedLanguage()
         {
-            string prefLang = string.Empty;
+            // Kept by SetPreferedLanguage, as favourites are kept.
+            string prefLang = DependencyService.Get<ISetting>().GetSetting("language")?.FirstOrDefault() ?? string.Empty;
             if (!string.IsNullOrEmpty(prefLang))
                 AppVariables.SelectedCulture = AppLanguages.FirstOrDefault(x => x.Value == prefLang).Key;
             else
@@ -48,6 +49,8 @@ namespace SleepyBaby.Utils
 
         internal static void SetPreferedLanguage(string Language)
         {
+            DependencyService.Get<ISetting>().SaveSetting("language", new List<string> { Language });
+            AppVariables.SelectedCulture = AppLanguages.FirstOrDefault(x => x.Value == Language).Key;
         }
 
         /// <summary>

@@ -1,0 +1,7 @@
+namespace SleepyBaby.CustomControls
+{
+    public interface IAdMobInterstitial
+    {
+        void Show(string adUnit, out int result);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Globalization;
+
+namespace SleepyBaby.Localization
+{
+    public interface ILocalize
+    {
+        void SetLocale(CultureInfo ci);
+    }
+}
