@@ -26,6 +26,16 @@ namespace SleepyBabyTests
         }
 
         [Fact]
+        public void Search_CountsFromThreeLetters_AndPullToRefreshKeepsIt()
+        {
+            var output = Phone.Run("type ra; type rai; refresh; type");
+            Assert.Equal(17, Regex.Matches(Phone.Screen(output, "type ra"), "\n  - ").Count);
+            Assert.Equal("  - Rain | Offline | picture", Assert.Single(Phone.Screen(output, "type rai").Split('\n'), line => line.StartsWith("  - ")));
+            Assert.Equal("  - Rain | Offline | picture", Assert.Single(Phone.Screen(output, "refresh").Split('\n'), line => line.StartsWith("  - ")));
+            Assert.Equal(17, Regex.Matches(Phone.Screen(output), "\n  - ").Count);
+        }
+
+        [Fact]
         public void OnlineCatalogue_ServerCategoriesAsTabs()
         {
             var screen = Phone.Screen(Phone.Run("tab Lullaby", online: true));
