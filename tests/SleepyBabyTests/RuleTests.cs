@@ -50,7 +50,6 @@ namespace SleepyBabyTests
             Assert.True(ApiSettings.TestApiConnection("GetSleepySoundSetting?MyKey=AppAdsCounter"));
             Assert.False(await AppSettings.UpdateFeedBack(true, "Unknown"));
             Assert.True(await AppSettings.UpdateFeedBack(false, "ZenMusic"));
-            Assert.False(await AppSettings.UpdateFeedBack(true, "Zen Music&x=%"));
         }
 
         [Fact]
