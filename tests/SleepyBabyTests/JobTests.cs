@@ -55,7 +55,7 @@ namespace SleepyBabyTests
         [Fact]
         public void Play_PauseByAnotherRow_Resume_AndTheCountdownStopsIt()
         {
-            var output = Phone.Run("tap Rain; step 1; press i_play.png; wait 30; tap Fan; wait 5; press i_play.png; wait 29; wait 2");
+            var output = Phone.Run("tap Rain; step 1; press i_play.png; wait 30; tap Fan; press i_play.png; wait 29; wait 2; tap Fan; press i_play.png; wait 20; press i_stop.png; tap Rain; press i_play.png; wait 10");
             Assert.Contains("stepper: 1 (tint #FF4682B4)", Phone.Screen(output, "step 1"));
             Assert.Contains("> press i_play.png\nsound: playing Rain.mp3\n", output);
             Assert.Contains("[i_pause.png]", Phone.Screen(output, "press i_play.png"));
@@ -63,7 +63,9 @@ namespace SleepyBabyTests
             Assert.Contains("> tap Fan\ntoast: A sound is playing, stop it first\nsound: paused Rain.mp3\n", output);
             Assert.Contains("Rain\n00:00:01", Phone.Screen(output, "wait 29"));
             Assert.Contains("> wait 2\nsound: stopped Rain.mp3\n", output);
-            Assert.DoesNotContain("[i_stop.png]", Phone.Screen(output));
+            Assert.DoesNotContain("[i_stop.png]", Phone.Screen(output, "wait 2\n"));
+            Assert.Contains("Fan\n00:00:40", Phone.Screen(output, "wait 20"));
+            Assert.Contains("Rain\n00:00:50", Phone.Screen(output, "wait 10"));
         }
 
         [Fact]

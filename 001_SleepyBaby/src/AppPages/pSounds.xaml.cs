@@ -16,6 +16,8 @@ namespace SleepyBaby.AppPages
     {
         private string Category = "";
         private SoundFile.SoundItem SelectedFile;
+        // Shared by every sound page: only the timer that TimerStart numbered last may count.
+        private static int LatestTimer = 0;
 
         private IDownloader downloader = DependencyService.Get<IDownloader>();
 
@@ -241,27 +243,35 @@ namespace SleepyBaby.AppPages
                     stackDuration.IsVisible = true;
                     break;
             }
-            // The status is stored only after the UI has been updated. TimerStart reads
-            // LastSoundStatus on its first tick one second later, and by then it already holds
-            // Playing.
+            // The status is stored only after the UI has been updated. TimerStart reads the
+            // previous LastSoundStatus at once, and again on its first tick one second later, when
+            // it already holds Playing.
             AppVariables.LastSoundStatus = status;
         }
 
         /// <summary>
         /// Counts down from stpDuration.Value minutes using the shared AppVariables.SoundTimer, so
-        /// a resumed sound keeps the seconds already spent. With the stepper at 2, TotalSecond is
-        /// 120 and the label reads 00:01:59 after the first tick.
+        /// a resumed sound keeps the seconds already spent, while a sound started after a stop
+        /// counts from zero. With the stepper at 2, TotalSecond is 120 and the label reads
+        /// 00:01:59 after the first tick.
         /// </summary>
         private void TimerStart()
         {
 
             double TotalSecond = stpDuration.Value * 60;
+            int timerNumber = ++LatestTimer;
+            if (AppVariables.LastSoundStatus == AppVariables.SoundStatus.Stopped)
+                AppVariables.SoundTimer = 0;
 
             Device.StartTimer(TimeSpan.FromSeconds(1), () =>
             {
+                // A newer timer has taken over, so this one ends without counting.
+                if (timerNumber != LatestTimer)
+                    return false;
+
                 // The timer ends itself once the time has run out or the status is Stopped. It
                 // then stops playback through btnStop_Clicked and resets the shared counter to
-                // zero for the next sound.
+                // zero.
                 if ((TotalSecond - AppVariables.SoundTimer <= 0) ||
                    AppVariables.LastSoundStatus == AppVariables.SoundStatus.Stopped) //Time is finish exit
                 {
@@ -280,7 +290,8 @@ namespace SleepyBaby.AppPages
                 }
                 // When paused, the timer returns false and the callback is not called again.
                 // Resuming from Paused goes back through SetPlayStatus(Playing), which starts a
-                // new timer that carries on from the stored SoundTimer.
+                // new timer that carries on from the stored SoundTimer, even when this one has
+                // not ticked yet.
                 return false;
             });
         }
