@@ -55,17 +55,17 @@ namespace SleepyBabyTests
         [Fact]
         public void Play_PauseByAnotherRow_Resume_AndTheCountdownStopsIt()
         {
-            var output = Phone.Run("tap Rain; step 1; press i_play.png; wait 30; tap Fan; press i_play.png; wait 29; wait 2; tap Fan; press i_play.png; wait 20; press i_stop.png; tap Rain; press i_play.png; wait 10");
-            Assert.Contains("stepper: 1 (tint #FF4682B4)", Phone.Screen(output, "step 1"));
+            var output = Phone.Run("tap Rain; step 0; press i_play.png; wait 30; tap Fan; press i_play.png; wait 269; wait 2; tap Fan; press i_play.png; wait 20; press i_stop.png; tap Rain; press i_play.png; wait 10");
+            Assert.Contains("stepper: 5 (tint #FF4682B4)", Phone.Screen(output, "step 0"));
             Assert.Contains("> press i_play.png\nsound: playing Rain.mp3\n", output);
             Assert.Contains("[i_pause.png]", Phone.Screen(output, "press i_play.png"));
-            Assert.Contains("Rain\n00:00:30", Phone.Screen(output, "wait 30"));
+            Assert.Contains("Rain\n00:04:30", Phone.Screen(output, "wait 30"));
             Assert.Contains("> tap Fan\ntoast: A sound is playing, stop it first\nsound: paused Rain.mp3\n", output);
-            Assert.Contains("Rain\n00:00:01", Phone.Screen(output, "wait 29"));
+            Assert.Contains("Rain\n00:00:01", Phone.Screen(output, "wait 269"));
             Assert.Contains("> wait 2\nsound: stopped Rain.mp3\n", output);
             Assert.DoesNotContain("[i_stop.png]", Phone.Screen(output, "wait 2\n"));
-            Assert.Contains("Fan\n00:00:40", Phone.Screen(output, "wait 20"));
-            Assert.Contains("Rain\n00:00:50", Phone.Screen(output, "wait 10"));
+            Assert.Contains("Fan\n00:04:40", Phone.Screen(output, "wait 20"));
+            Assert.Contains("Rain\n00:04:50", Phone.Screen(output, "wait 10"));
         }
 
         [Fact]
@@ -103,8 +103,7 @@ namespace SleepyBabyTests
             // Online the interstitial comes every third time: the start, the tab, then this press.
             var output = Phone.Run("tab Relaxing; tap Zen Music; press i_play.png; press i_download.png; press i_download.png", online: true, data: data);
             Assert.Contains("> press i_download.png\nad: interstitial ca-app-pub-XXXXXXXXXXXXXXXX/XXXXXXXXXX\n", output);
-            // Every sound page hears the shared downloader, so each one says it is complete.
-            Assert.Matches(@"> press i_download.png\ntoast: Download started\n(toast: Download complete\n)+====", output);
+            Assert.Contains("> press i_download.png\ntoast: Download started\ntoast: Download complete\n====", output);
             Assert.True(File.Exists(Path.Combine(data, "storage", "Download", "sleepybabypro", "ZenMusic.mp3")));
 
             output = Phone.Run("tap Rain; press i_play.png; press i_download.png");

@@ -30,10 +30,6 @@ namespace SleepyBaby.AppPages
 
             SetText();
             SetThemeIcons();
-
-            // The page subscribes to the shared downloader's event, so a page stays subscribed
-            // after it is closed.
-            downloader.OnFileDownloaded += OnFileDownloaded;
         }
 
         protected override void OnAppearing()
@@ -212,9 +208,9 @@ namespace SleepyBaby.AppPages
         }
 
         /// <summary>
-        /// When the duration stepper reads 0, the method returns at once. The buttons, the
-        /// countdown and LastSoundStatus then stay as they were, even though RunTask may already
-        /// have played or paused the sound.
+        /// When the duration stepper reads 0, the method returns at once. The Minimum in
+        /// StepperStyle keeps it from reading 0, as the buttons, the countdown and
+        /// LastSoundStatus would otherwise stay as they were after RunTask has played the sound.
         /// </summary>
         private void SetPlayStatus(AppVariables.SoundStatus status)
         {
@@ -308,7 +304,8 @@ namespace SleepyBaby.AppPages
             }
 
             // IsDownloading is shared across the app and allows only one download at a time.
-            // OnFileDownloaded clears it again whether or not the file was saved.
+            // OnFileDownloaded clears it again whether or not the file was saved. Only the page
+            // that starts the download hears the shared downloader, and only until it ends.
             if (AppVariables.IsDownloading)
             {
                 DependencyService.Get<ISetting>().DisplayToast(AppResources._alertDownloadWait);
@@ -317,11 +314,13 @@ namespace SleepyBaby.AppPages
             DependencyService.Get<ISetting>().DisplayToast(AppResources._alertDownloadStart);
 
             IsBusy = AppVariables.IsDownloading = true;
+            downloader.OnFileDownloaded += OnFileDownloaded;
             downloader.DownloadFile(SelectedFile.FileUri, AppVariables.ProductId);
         }
 
         private void OnFileDownloaded(object sender, DownloadEventArgs e)
         {
+            downloader.OnFileDownloaded -= OnFileDownloaded;
             IsBusy = AppVariables.IsDownloading = false;
             if (e.FileSaved)
             {

@@ -23,14 +23,14 @@ namespace SleepyBaby.Utils
             var apiUrl = $"{AppVariables.MobileWebApiUrl}{method}";
             T responseResult = default(T);
             var url = new Uri(apiUrl);
-            var httpClient = new HttpClient()
+            using (var httpClient = new HttpClient()
             {
                 MaxResponseContentBufferSize = 256000,
                 Timeout = TimeSpan.FromSeconds(10)
-            };
-            var response = httpClient.GetAsync(url).Result;
-            if (response.IsSuccessStatusCode)
-                responseResult = JsonConvert.DeserializeObject<T>(response.Content.ReadAsStringAsync().Result);
+            })
+            using (var response = httpClient.GetAsync(url).Result)
+                if (response.IsSuccessStatusCode)
+                    responseResult = JsonConvert.DeserializeObject<T>(response.Content.ReadAsStringAsync().Result);
             return responseResult;
         }
 
@@ -41,14 +41,14 @@ namespace SleepyBaby.Utils
             object responseResult = 0;
             var url = new Uri($"{AppVariables.MobileWebApiUrl}{method}");
 
-            var httpClient = new HttpClient()
+            using (var httpClient = new HttpClient()
             {
                 MaxResponseContentBufferSize = 256000,
                 Timeout = TimeSpan.FromSeconds(10)
-            };
-            var response = httpClient.GetAsync(url).Result;
-            if (response.IsSuccessStatusCode)
-                responseResult = response.Content.ReadAsStringAsync().Result;
+            })
+            using (var response = httpClient.GetAsync(url).Result)
+                if (response.IsSuccessStatusCode)
+                    responseResult = response.Content.ReadAsStringAsync().Result;
             return responseResult;
         }
 
@@ -56,12 +56,14 @@ namespace SleepyBaby.Utils
         {
             var url = $"{AppVariables.MobileWebApiUrl}{method}";
 
-            var httpClient = new HttpClient();
-            var content = new StringContent("");
-            var response = await httpClient.PostAsync(new Uri(url), content);
-            // Throws on a non-success status, so callers must catch; UpdateFeedBack does.
-            response.EnsureSuccessStatusCode();
-            return await response.Content.ReadAsStringAsync();
+            using (var httpClient = new HttpClient())
+            using (var content = new StringContent(""))
+            using (var response = await httpClient.PostAsync(new Uri(url), content))
+            {
+                // Throws on a non-success status, so callers must catch; UpdateFeedBack does.
+                response.EnsureSuccessStatusCode();
+                return await response.Content.ReadAsStringAsync();
+            }
         }
 
         public static bool TestApiConnection(string method)
