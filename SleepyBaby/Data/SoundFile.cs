@@ -138,19 +138,19 @@ namespace SleepyBaby.Data
         /// </summary>
         public static ObservableCollection<Grouping<string, SoundItem>> BindingWithGroupingFav(ICollection<string> favourites, bool isFavourite, string searchText = "")
         {
-            foreach (var all in SoundData)
+            foreach (var item in SoundData)
             {
                 // Cleared first so items dropped from favourites since the last call lose their
                 // mark.
-                all.isFavourite = false;
+                item.isFavourite = false;
             }
 
             foreach (var fav in favourites)
             {
-                var isPlaying = SoundData.FirstOrDefault(x => x.FileKey == fav);
-                if (isPlaying != null)
+                var soundItem = SoundData.FirstOrDefault(x => x.FileKey == fav);
+                if (soundItem != null)
                 {
-                    isPlaying.isFavourite = true;
+                    soundItem.isFavourite = true;
                 }
             }
             
