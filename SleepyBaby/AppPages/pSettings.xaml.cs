@@ -40,7 +40,7 @@ namespace SleepyBaby.AppPages
             foreach (var language in AppSettings.AppLanguages.Keys)
                 pcLanguage.Items.Add(AppSettings.AppLanguages[language]);
 
-            string selectedLanguage = await SleepyBaby.Utils.AsyncLoading.GetLanguageAysnc(this);
+            string selectedLanguage = await SleepyBaby.Utils.AsyncLoading.GetLanguageAsync(this);
             if (!string.IsNullOrEmpty(selectedLanguage))
             {
                 pcLanguage.SelectedIndex = pcLanguage.Items.IndexOf(selectedLanguage);

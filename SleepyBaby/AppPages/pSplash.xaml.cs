@@ -23,7 +23,7 @@ namespace SleepyBaby.AppPages
             base.OnAppearing();
 
             //async localization and bind data.
-            if (!string.IsNullOrEmpty(await AsyncLoading.GetLanguageAysnc(this)))
+            if (!string.IsNullOrEmpty(await AsyncLoading.GetLanguageAsync(this)))
             {
                 // Data binding runs only when a language came back; on null or empty the splash
                 // still goes straight to the main menu.

@@ -48,7 +48,7 @@ namespace SleepyBaby.Utils
             return purchaseTask;
         }
 
-        public static async Task<string> GetLanguageAysnc(ContentPage page)
+        public static async Task<string> GetLanguageAsync(ContentPage page)
         {
             string preferedLanguageTask = "";
             if (!page.IsBusy)

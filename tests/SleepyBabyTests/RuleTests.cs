@@ -105,7 +105,7 @@ namespace SleepyBabyTests
             var page = new ContentPage { IsBusy = true };
             Assert.False(await AsyncLoading.CheckInternetAsync(page));
             Assert.False(await AsyncLoading.CheckApi(page));
-            Assert.Equal("", await AsyncLoading.GetLanguageAysnc(page));
+            Assert.Equal("", await AsyncLoading.GetLanguageAsync(page));
             Assert.False(await MediaSettings.RunTask(page, SoundStatus.Playing, "Rain"));
             Assert.Equal(0, await MediaSettings.GetCurrentPosition(page));
             Assert.Empty(calls);
