@@ -46,7 +46,7 @@ namespace SleepyBaby.AppPages
                 {
                     var catKey = soundItem.FileCategoryKey;
                     // A key such as "Rain" gives "i_rain.png".
-                    this.Children[i].Icon = $"i_{String.Format("{0}", catKey.ToLower())}.png";
+                    this.Children[i].Icon = $"i_{catKey.ToLower()}.png";
                 }
             }
 
