@@ -55,13 +55,10 @@ namespace SleepyBaby.Droid
 
         public static bool GetServiceRunning(System.Type ClassTypeof)
         {
-            List<string> list = new List<string>();
-
             ActivityManager manager = (ActivityManager)Android.App.Application.Context.GetSystemService(Service.ActivityService);
             // int.MaxValue asks for every running service so none is left out of the search.
             foreach (ActivityManager.RunningServiceInfo service in manager.GetRunningServices(int.MaxValue))
             {
-                list.Add(service.Service.ShortClassName);
                 // Compares the service's short class name with the full name of the given type, so
                 // both must be written the same way to match.
                 if (service.Service.ShortClassName == ClassTypeof.ToString())

@@ -102,7 +102,6 @@ namespace SleepyBaby.AppPages
         }
         private void SetThemeIcons()
         {
-            var icon = AppVariables.PinkTheme ? "" : "";
         }
         private void SetThemeColors()
         {

@@ -79,7 +79,6 @@ namespace SleepyBaby.Utils
             }
             catch (Exception ex)
             {
-                var errMessage = ex.Message;
                 return result;
             }
         }
